@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ObjectiveItem : MonoBehaviour {
+
+	public Text amountText;
+ 
+	public void InitializeTimable(float seconds) {
+		string s = Mathf.Round (seconds * 10).ToString ();
+		
+		string rhs = s.Substring (0, s.Length - 1).Equals (string.Empty) ? "0" : s.Substring (0, s.Length - 1);
+		string lhs = s [s.Length - 1] + "";
+		
+		s = rhs + "." + lhs;
+		amountText.text = s + "s";
+	}
+
+	public void InitializeRepeatable(float times) {
+		amountText.text = "x" + times;
+	}
+
+	public void InitializeMoney(float amount) {
+		amountText.text = String.Format("{0:n0}", amount);
+	}
+}

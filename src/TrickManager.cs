@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TrickManager : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
