@@ -242,6 +242,7 @@ public class GameManager : MonoBehaviour {
 
 	public static void LoadLevel(int level){
 		selectedLevelIndex = level;
+		isJustLoaded = false;
 	}
 
 	public static void ReadyToLoadLevel(){

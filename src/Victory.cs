@@ -92,6 +92,7 @@ public class Victory : MonoBehaviour,
         GameManager.SaveLevelData(levelData);
 
         FacebookManager.instance.LogLevelCompletedEvent(levelData.plays);
+        GameObject.FindGameObjectWithTag("UnityAnalytics").GetComponent<LevelComplete>().SendCustomEvent();
 
         GameManager.instance.GetComponent<GameManager>().AddMoney(earnedMoney);
     }
