@@ -5,6 +5,7 @@ using UnityEngine;
 public class PauseMenu : MonoBehaviour {
 
     public PlayFader fader;
+    public TimeLimit timeLimit;
     
 	public void OnRestartClicked() {
         Time.timeScale = 1;
@@ -21,6 +22,7 @@ public class PauseMenu : MonoBehaviour {
 	public void OnPauseClicked() {
 		if (GameStateManager.gameState == GameStateManager.GameState.PLAY) {
 			GetComponent<Animator> ().SetBool ("Opened", true);
+			timeLimit.PauseTimer ();
 			StartCoroutine (PauseDelayed ());
 			GameStateManager.gameState = GameStateManager.GameState.PAUSE;
 			GameObject.FindGameObjectWithTag ("Canvas").GetComponent<AudioSource> ().Play ();
@@ -36,6 +38,7 @@ public class PauseMenu : MonoBehaviour {
 		Time.timeScale = 1;
 		GetComponent<Animator> ().SetBool ("Opened", false);
         GameStateManager.gameState = GameStateManager.GameState.PLAY;
+		timeLimit.ResumeTimer ();
 		GameObject.FindGameObjectWithTag ("Canvas").GetComponent<AudioSource> ().Play ();
     }
 

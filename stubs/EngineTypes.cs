@@ -64,7 +64,8 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
+		// + 0 turns -0 into 0, which the engine's runtime prints as "0".
+		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven) + 0f; }
 		public static int RoundToInt(float f) { return (int)Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
