@@ -31,7 +31,7 @@ namespace UnityEngine
 		{
 			if (Dead(o)) return;
 			if (o is GameObject g) g.DestroyTree();
-			else if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); c.StopRoutines(); }
+			else if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); c.StopRoutines(); Engine.version++; }
 		}
 
 		public static void DontDestroyOnLoad(Object o)
@@ -113,7 +113,7 @@ namespace UnityEngine
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			var found = Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToList();
+			var found = Engine.Active<Component>().Where(type.IsInstanceOfType).ToList();
 			Array a = Array.CreateInstance(type, found.Count);
 			for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
 			return (Object[])a;
@@ -139,6 +139,7 @@ namespace UnityEngine
 			components.Add(transform);
 			template = Engine.buildingTemplates;
 			Engine.objects.Add(this);
+			Engine.version++;
 			foreach (Type t in types) if (t != null && t != typeof(RectTransform)) AddComponent(t);
 		}
 
@@ -152,6 +153,7 @@ namespace UnityEngine
 			if (active == value) return;
 			bool was = activeInHierarchy;
 			active = value;
+			Engine.version++;
 			if (!was && activeInHierarchy) Engine.Wake(this);
 			else if (was && !value)
 				foreach (MonoBehaviour m in GetComponentsInChildren<MonoBehaviour>(true)) m.StopRoutines();
@@ -162,6 +164,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(t);
 			c.gameObject = this;
 			components.Add(c);
+			Engine.version++;
 			if (Engine.building == 0 && live && activeInHierarchy) Engine.Wake(this);
 			return c;
 		}
@@ -205,6 +208,7 @@ namespace UnityEngine
 			foreach (Component c in components) { c.destroyed = true; c.StopRoutines(); }
 			transform.SetParent(null);
 			Engine.objects.Remove(this);
+			Engine.version++;
 		}
 	}
 
@@ -340,6 +344,7 @@ namespace UnityEngine
 			if (parentTransform != null) parentTransform.children.Remove(this);
 			parentTransform = p;
 			if (p != null) p.children.Add(this);
+			Engine.version++;
 			if (worldPositionStays) { position = pos; rotation = Quaternion.Euler(0, 0, angle); }
 		}
 
@@ -422,6 +427,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			objects.Clear();
+			version++;
 			frame = fixedSteps = frameEnds = 0;
 			fixedAccumulator = 0;
 			pendingScene = null;
@@ -430,7 +436,30 @@ namespace UnityEngine
 			Time.timeScale = 1;
 		}
 
-		public static IEnumerable<GameObject> Live() { return objects.Where(g => g.live).ToList(); }
+		// What a change of objects, components, parents or activity invalidates.
+		internal static int version;
+		static int cached = -1;
+		static List<GameObject> live;
+		static readonly Dictionary<Type, IList> active = new Dictionary<Type, IList>();
+
+		public static IEnumerable<GameObject> Live() { Cache(); return live; }
+
+		// The components of type T on active objects of the scene, as a list that stays as it is.
+		internal static List<T> Active<T>()
+		{
+			Cache();
+			if (!active.TryGetValue(typeof(T), out IList list))
+				active[typeof(T)] = list = live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
+			return (List<T>)list;
+		}
+
+		static void Cache()
+		{
+			if (cached == version) return;
+			live = objects.Where(g => g.live).ToList();
+			active.Clear();
+			cached = version;
+		}
 
 		// Objects made inside this call are prefab templates: outside every scene, no messages.
 		public static T Template<T>(Func<T> make)
@@ -499,10 +528,7 @@ namespace UnityEngine
 				if (m.awoken && !m.destroyed) Call(m, name, args);
 		}
 
-		static List<MonoBehaviour> Scripts()
-		{
-			return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-		}
+		static List<MonoBehaviour> Scripts() { return Active<MonoBehaviour>(); }
 
 		static void Broadcast(string message)
 		{
@@ -549,7 +575,7 @@ namespace UnityEngine
 			RunStarts();
 			Broadcast("Update");
 			Resume(Phase.Update);
-			foreach (Animator a in Live().SelectMany(g => g.components.OfType<Animator>()).ToList()) a.Tick(dt);
+			foreach (Animator a in Active<Animator>()) a.Tick(dt);
 			frameEnds++;
 			Resume(Phase.EndOfFrame);
 			if (pendingScene != null)

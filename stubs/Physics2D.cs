@@ -97,7 +97,7 @@ namespace UnityEngine
 
 		static List<Collider2D> Colliders()
 		{
-			return Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).ToList();
+			return Engine.Active<Collider2D>();
 		}
 
 		static bool InMask(Collider2D c, int mask) { return (mask & (1 << c.gameObject.layer)) != 0; }
@@ -149,7 +149,7 @@ namespace UnityEngine
 		{
 			float dt = Time.fixedDeltaTime;
 			List<Collider2D> colliders = Colliders();
-			foreach (WheelJoint2D j in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<WheelJoint2D>()).ToList())
+			foreach (WheelJoint2D j in Engine.Active<WheelJoint2D>())
 			{
 				Rigidbody2D body = j.GetComponent<Rigidbody2D>();
 				if (!j.useMotor || j.connectedBody == null || body == null || body.isKinematic) continue;
@@ -159,7 +159,7 @@ namespace UnityEngine
 				if (tyre != null && colliders.Any(c => c.transform.root != wheel.root && Overlap(tyre, c)))
 					body.velocity.x = -j.motor.motorSpeed * Mathf.Deg2Rad * tyre.radius;
 			}
-			foreach (Rigidbody2D b in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
+			foreach (Rigidbody2D b in Engine.Active<Rigidbody2D>())
 			{
 				if (b.isKinematic) continue;
 				b.angularVelocity *= 1 - b.angularDrag * dt;
