@@ -27,12 +27,12 @@ public static class Host
 		PlayerPrefs.Save();
 	}
 
-	// Starts the game afresh: the game's statics as at launch, saved progress from the file,
-	// the persistent objects and the first scene.
+	// Starts the game afresh: the statics of the game and the stand-ins as at launch, saved
+	// progress from the file, the persistent objects and the first scene.
 	public static void Start(string prefsFile)
 	{
-		FieldInfo[] statics = typeof(GameManager).Assembly.GetTypes()
-			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		FieldInfo[] statics = new[] { typeof(GameManager).Assembly, typeof(Engine).Assembly }.SelectMany(a => a.GetTypes())
+			.Where(t => !t.ContainsGenericParameters).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 			.Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
 		if (initialStatics == null) initialStatics = statics.ToDictionary(f => f, f => f.GetValue(null));
 		foreach (var f in initialStatics) f.Key.SetValue(null, f.Value);
