@@ -314,8 +314,8 @@ namespace UnityEngine
 			{
 				case WaitForFixedUpdate _: return phase == Engine.Phase.Fixed && Engine.fixedSteps > mark;
 				case WaitForEndOfFrame _: return phase == Engine.Phase.EndOfFrame && Engine.frameEnds > mark;
-				case WaitForSeconds _: return phase == Engine.Phase.Update && Time.time >= until;
-				case WaitForSecondsRealtime _: return phase == Engine.Phase.Update && Time.realtimeSinceStartup >= until;
+				case WaitForSeconds _: return phase == Engine.Phase.Update && Time.time >= until - 1e-4f;
+				case WaitForSecondsRealtime _: return phase == Engine.Phase.Update && Time.realtimeSinceStartup >= until - 1e-4f;
 				case Coroutine c: return c.done;
 				default: return phase == Engine.Phase.Update && Engine.frame > mark;
 			}
@@ -417,6 +417,7 @@ namespace UnityEngine
 		internal static bool buildingTemplates;
 		internal static long frame, fixedSteps, frameEnds;
 		static float fixedAccumulator;
+		static double scaledTime;
 		static string pendingScene;
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
@@ -430,6 +431,7 @@ namespace UnityEngine
 			version++;
 			frame = fixedSteps = frameEnds = 0;
 			fixedAccumulator = 0;
+			scaledTime = 0;
 			pendingScene = null;
 			activeScene = "";
 			Time.time = Time.realtimeSinceStartup = Time.deltaTime = 0;
@@ -557,7 +559,7 @@ namespace UnityEngine
 		{
 			float dt = 1f / 60f;
 			frame++;
-			Time.realtimeSinceStartup += dt;
+			Time.realtimeSinceStartup = frame / 60f;
 			Time.unscaledDeltaTime = dt;
 			RunStarts();
 			fixedAccumulator += dt * Time.timeScale;
@@ -571,7 +573,8 @@ namespace UnityEngine
 				Resume(Phase.Fixed);
 			}
 			Time.deltaTime = dt * Time.timeScale;
-			Time.time += Time.deltaTime;
+			scaledTime += Time.deltaTime;
+			Time.time = (float)scaledTime;
 			RunStarts();
 			Broadcast("Update");
 			Resume(Phase.Update);
