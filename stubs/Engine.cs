@@ -218,7 +218,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
@@ -226,10 +225,7 @@ namespace UnityEngine
 		internal virtual void StopRoutines() { }
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled = true;
-	}
+	public class Behaviour : Component { }
 
 	public class MonoBehaviour : Behaviour
 	{
@@ -326,13 +322,11 @@ namespace UnityEngine
 	{
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
 		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
@@ -384,7 +378,6 @@ namespace UnityEngine
 		{
 			localPosition = t.localPosition;
 			localRotation = t.localRotation;
-			localScale = t.localScale;
 		}
 	}
 
@@ -535,13 +528,13 @@ namespace UnityEngine
 		static void Broadcast(string message)
 		{
 			foreach (MonoBehaviour m in Scripts())
-				if (m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy) Call(m, message);
+				if (m.started && !m.destroyed && m.gameObject.activeInHierarchy) Call(m, message);
 		}
 
 		static void RunStarts()
 		{
 			foreach (MonoBehaviour m in Scripts())
-				if (m.awoken && !m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy)
+				if (m.awoken && !m.started && !m.destroyed && m.gameObject.activeInHierarchy)
 				{
 					m.started = true;
 					Call(m, "Start");
@@ -560,7 +553,6 @@ namespace UnityEngine
 			float dt = 1f / 60f;
 			frame++;
 			Time.realtimeSinceStartup = frame / 60f;
-			Time.unscaledDeltaTime = dt;
 			RunStarts();
 			fixedAccumulator += dt * Time.timeScale;
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)

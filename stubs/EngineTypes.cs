@@ -24,7 +24,6 @@ namespace UnityEngine
 		public float x, y, z;
 		public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -62,8 +61,7 @@ namespace UnityEngine
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
-		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0, 1); }
 		// + 0 turns -0 into 0, which the engine's runtime prints as "0".
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven) + 0f; }
 		public static int RoundToInt(float f) { return (int)Round(f); }
@@ -71,7 +69,6 @@ namespace UnityEngine
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0, length); }
 
@@ -98,7 +95,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime, time, realtimeSinceStartup, unscaledDeltaTime;
+		public static float deltaTime, time, realtimeSinceStartup;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
 	}
@@ -156,17 +153,16 @@ namespace UnityEngine
 		public AnimationClip clip;
 	}
 
-	// Holds the triggers and bools the scripts set; a state, trigger or bool value ("Opened=true")
+	// Holds the bools the scripts set; a state, trigger or bool value ("Opened=true")
 	// that host/ gave a clip plays it, and the clip's end sets its alpha and sends its event.
 	public class Animator : Behaviour
 	{
 		public Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-		public List<string> triggers = new List<string>();
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		AnimationClip current;
 		float elapsed;
 
-		public void SetTrigger(string name) { triggers.Add(name); Play(name); }
+		public void SetTrigger(string name) { Play(name); }
 		public void SetBool(string name, bool value) { bools[name] = value; Play(name + (value ? "=true" : "=false")); }
 		public bool GetBool(string name) { return bools.TryGetValue(name, out bool b) && b; }
 

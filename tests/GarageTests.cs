@@ -1,37 +1,12 @@
 // The main menu and garage (jobs 1-8) and the rules they rest on: upgrade costs, the locked
 // countdown, remaining-time formatting, daily reward days, special offers and purchases.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 public class GarageTests : Play
 {
-	// Test code acting as the store: a product of its own controller, handed to Purchaser as paid.
-	class Store : IStoreListener
-	{
-		public IStoreController controller;
-		public void OnInitialized(IStoreController c, IExtensionProvider e) { controller = c; }
-		public void OnInitializeFailed(InitializationFailureReason r) {}
-		public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e) { return PurchaseProcessingResult.Complete; }
-		public void OnPurchaseFailed(Product p, PurchaseFailureReason r) {}
-	}
-
-	static string Pay(string id)
-	{
-		var store = new Store();
-		UnityPurchasing.Initialize(store, ConfigurationBuilder.Instance(StandardPurchasingModule.Instance()).AddProduct(id, ProductType.Consumable));
-		TextWriter log = Console.Out;
-		var paid = new StringWriter();
-		Console.SetOut(paid);
-		Purchaser.instance.ProcessPurchase(new PurchaseEventArgs(store.controller.products.WithID(id)));
-		Console.SetOut(log);
-		log.Write(paid);
-		return paid.ToString();
-	}
-
 	void Rich() { Run("tap SettingsButton Click", "wait 1", "tap Settings AddCash 100000", "tap Settings CloseSettings", "wait 1"); }
 
 	string Upgrade(string row) { return Run("tap " + row + "Upgrade RevealHidePrice", "wait 0.3", "tap " + row + "Purchase OnPurchasePressed", "wait 0.6"); }
@@ -224,7 +199,7 @@ public class GarageTests : Play
 	public void Purchase_PaidPaysRemovesAdsAndIsReported()
 	{
 		Launch("wait 1", "tap ShopButton Click", "wait 1", "tap CashPack2 OnPurchasePackPressed");
-		string log = Pay("cash_pack_2") + Run("wait 1");
+		string log = StorePays("cash_pack_2") + Run("wait 1");
 		Assert.Contains("Money: $251,000", Screen);
 		Assert.True(GameManager.gameManager.HasPurchasedCashPack());
 		Assert.Contains("ANALYTICS: transaction cash_pack_2 2.99 USD", log);
@@ -246,7 +221,7 @@ public class GarageTests : Play
 		Assert.Matches(@"SPO1IndicatorTimeLeft: 14 : 5\d\n", Screen);
 		Run("tap SPO1Dialogue OnPurchaseButtonPressed", "wait 1");
 		Assert.Equal(1000, GameManager.money);
-		Pay("spo1");
+		StorePays("spo1");
 		Run("wait 1");
 		Assert.DoesNotContain("SPO1", Screen);
 		Assert.Contains("Money: $101,000", Screen);
@@ -270,11 +245,11 @@ public class GarageTests : Play
 		Assert.DoesNotContain("SDDialogueTitle", Screen);
 		Assert.Contains("SDIndicatorTimeLeft", Screen);
 		Run("tap SPO1Dialogue OnPurchaseButtonPressed");
-		Pay("spo1");
+		StorePays("spo1");
 		Launch("wait 1");
 		Assert.Contains("SDDialogueTitle", Screen);
 		Run("tap ShopButton Click", "wait 1", "tap CashPack1 OnPurchasePackPressed");
-		Pay("cash_pack_1");
+		StorePays("cash_pack_1");
 		Launch("wait 1");
 		Assert.DoesNotContain("SD", Screen);
 	}

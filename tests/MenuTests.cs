@@ -1,9 +1,7 @@
 // The garage's menus (jobs 9 to 16) and the rules of quests and the remove-timers purchase.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -17,27 +15,6 @@ public class MenuTests : Play
 	}
 	static bool Shows(string lines) { return Screen.Contains(lines + "\n"); }
 	static readonly string[] openTimers = { "wait 1", "tap Level2 OnButtonPress", "wait 1" };
-
-	// Test code acting as the store: a controller that hands out the product the store would pay.
-	class Store : IStoreListener
-	{
-		public IStoreController controller;
-		public void OnInitialized(IStoreController c, IExtensionProvider e) { controller = c; }
-		public void OnInitializeFailed(InitializationFailureReason error) { }
-		public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e) { return PurchaseProcessingResult.Complete; }
-		public void OnPurchaseFailed(Product p, PurchaseFailureReason r) { }
-	}
-	// Returns what the game printed meanwhile.
-	static string StorePays(string id)
-	{
-		var store = new Store();
-		UnityPurchasing.Initialize(store, ConfigurationBuilder.Instance(StandardPurchasingModule.Instance()).AddProduct(id, ProductType.NonConsumable));
-		TextWriter was = Console.Out, said = new StringWriter();
-		Console.SetOut(said);
-		try { Purchaser.instance.ProcessPurchase(new PurchaseEventArgs(store.controller.products.WithID(id))); }
-		finally { Console.SetOut(was); }
-		return said.ToString();
-	}
 
 	class Login : FacebookManager.FacebookLoginCallback
 	{

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,6 +37,26 @@ public abstract class Play : IDisposable
 	}
 
 	protected static string Screen { get { return Host.Show(); } }
+
+	// Test code acting as the store on payment: hands Purchaser the product as paid, and returns
+	// what the game printed meanwhile.
+	protected string StorePays(string id)
+	{
+		var store = new Store();
+		UnityPurchasing.Initialize(store, ConfigurationBuilder.Instance(StandardPurchasingModule.Instance()).AddProduct(id, ProductType.Consumable));
+		int from = log.GetStringBuilder().Length;
+		Purchaser.instance.ProcessPurchase(new PurchaseEventArgs(store.controller.products.WithID(id)));
+		return log.ToString().Substring(from);
+	}
+
+	class Store : IStoreListener
+	{
+		public IStoreController controller;
+		public void OnInitialized(IStoreController c, IExtensionProvider e) { controller = c; }
+		public void OnInitializeFailed(InitializationFailureReason error) { }
+		public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e) { return PurchaseProcessingResult.Complete; }
+		public void OnPurchaseFailed(Product p, PurchaseFailureReason r) { }
+	}
 
 	public void Dispose()
 	{
