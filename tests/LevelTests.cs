@@ -48,6 +48,9 @@ public class LevelTests : Play
 		Ride("tap Controls MoveForward true", "wait 1");
 		float x = Bike.position.x;
 		Assert.True(x > 3, "gas moves the bike on: " + x);
+		Assert.InRange(Host.Find("Camera").transform.position.x, x - 2, x + 1);
+		Assert.True(Host.Find("Exhaust").GetComponent<ParticleSystem>().emission.rate.constantMax > 5, "gas raises the exhaust");
+		Assert.True(Host.Find("Bike").GetComponent<BikeSoundManager>().engineSound.pitch > 0.8f, "gas raises the engine's pitch");
 		Run("tap Controls MoveForward false", "tap Controls MoveBackward true", "wait 1");
 		Assert.True(Bike.position.x < x, "brake and reverse bring it back");
 		Run("tap Controls MoveBackward false", "tap Controls RotateCounterClockwise true", "wait 0.3", "tap Controls RotateCounterClockwise false");
