@@ -25,7 +25,7 @@ public static partial class Scenes
 	// each), so that a tap can name the one the player touches.
 	public class LevelNames : MonoBehaviour
 	{
-		void Update()
+		void Start()
 		{
 			int i = 0;
 			foreach (Transform t in transform)
