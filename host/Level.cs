@@ -175,9 +175,7 @@ public static partial class Scenes
 	static GameObject Dialog(string name, GameObject parent, string boolName, params Type[] components)
 	{
 		GameObject g = Ui(name, parent, components.Prepend(typeof(CanvasGroup)).ToArray());
-		CanvasGroup group = g.GetComponent<CanvasGroup>();
-		group.alpha = 0; group.blocksRaycasts = false;
-		if (boolName != null) { Clip(g, boolName + "=true", 0.3f, 1); Clip(g, boolName + "=false", 0.3f, 0); }
+		Hide(g, boolName == null ? null : boolName + "=true", boolName + "=false", 0.3f);
 		return g;
 	}
 

@@ -68,11 +68,7 @@ public static partial class Scenes
 		// A screen that starts hidden under a CanvasGroup; its clips show and hide it.
 		T Hidden<T>(T c, string show, string hide) where T : Component
 		{
-			CanvasGroup group = c.gameObject.AddComponent<CanvasGroup>();
-			group.alpha = 0;
-			group.blocksRaycasts = false;
-			Clip(c.gameObject, show, 0.25f, 1);
-			Clip(c.gameObject, hide, 0.25f, 0);
+			Hide(c.gameObject, show, hide, 0.25f);
 			return c;
 		}
 		// A dialogue its script shows and hides with SetActive, playing its clips meanwhile.

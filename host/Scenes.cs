@@ -31,6 +31,18 @@ public static partial class Scenes
 		return t;
 	}
 
+	// Hides a screen under a CanvasGroup at alpha 0; its show and hide clips, when named, fade it
+	// in and out over the given length.
+	public static void Hide(GameObject g, string show, string hide, float length)
+	{
+		CanvasGroup group = g.GetComponent<CanvasGroup>() ?? g.AddComponent<CanvasGroup>();
+		group.alpha = 0;
+		group.blocksRaycasts = false;
+		if (show == null) return;
+		Clip(g, show, length, 1);
+		Clip(g, hide, length, 0);
+	}
+
 	// Gives the object's Animator a clip for each state, trigger or bool value ("Opened=true"):
 	// its length, the CanvasGroup alpha it ends on (NaN: none) and the event sent at its end.
 	public static Animator Clip(GameObject g, string state, float length, float alpha = float.NaN, string endEvent = null)
