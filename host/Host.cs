@@ -51,7 +51,8 @@ public static class Host
 		if (w.Length == 0 || w[0].StartsWith("#")) return;
 		Console.WriteLine("> " + line.Trim());
 		try { Command(w); }
-		catch (ArgumentException e) { Console.WriteLine(e.Message); }
+		catch (Exception e) when (e is ArgumentException || e is FormatException || e is OverflowException) { Console.WriteLine(e.Message); }
+		catch (IndexOutOfRangeException) { Console.WriteLine("missing argument to " + w[0]); }
 	}
 
 	static void Command(string[] w)
@@ -66,7 +67,11 @@ public static class Host
 				t.position = new Vector3(Num(w[2]), Num(w[3]), t.position.z);
 				if (w.Length > 4) t.rotation = Quaternion.Euler(0, 0, Num(w[4]));
 				break;
-			case "break": Physics2D.Break(Find(w[1]).GetComponent<Joint2D>()); break;
+			case "break":
+				Joint2D joint = Find(w[1]).GetComponent<Joint2D>();
+				if (joint == null) throw new ArgumentException("no joint on " + w[1]);
+				Physics2D.Break(joint);
+				break;
 			default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
 	}
