@@ -23,7 +23,7 @@ public class DailyRewardDialogue : MonoBehaviour {
 		int claimedDays = GameManager.gameManager.GetDailyRewardDaysClaimed();
 		bool shouldShowDialog = HasUserPlayedForTheDay();
 		if (shouldShowDialog || (claimedDays == 0)) {
-			switch (claimedDays) {
+			switch (claimedDays % 5) {
 				case 0:
 					day1.Initialize(this, 1, true, false);
 					day2.Initialize(this, 2, false, false);

@@ -25,7 +25,7 @@ public class SPOManager : MonoBehaviour {
         bool canShowDialogue; // This is for restricting from showing more special offers when one of them is showing
 
         canShowDialogue = !SPO1ShowAttempt();
-        canShowDialogue = !SDShowAttempt(canShowDialogue);
+        canShowDialogue &= !SDShowAttempt(canShowDialogue);
         FSShowAttempt(canShowDialogue);
     }
 

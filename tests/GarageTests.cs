@@ -40,8 +40,7 @@ public class GarageTests : Play
 		Assert.Equal(1, GameManager.gameManager.GetDailyRewardDaysClaimed());
 	}
 
-	// Unclaimed, it comes back at every launch; claimed, not again the same day. (The next day
-	// can't be reached: the claim's time stamp is only written as now.)
+	// Unclaimed, it comes back at every launch; claimed, not again the same day.
 	[Fact]
 	public void DailyReward_NotShownAgainTheSameDayOnceClaimed()
 	{
@@ -53,6 +52,25 @@ public class GarageTests : Play
 		Assert.DoesNotContain("DAILY REWARD", Screen);
 		Assert.Equal(1500, GameManager.money);
 		Assert.Equal(1, GameManager.gameManager.GetDailyRewardDaysClaimed());
+	}
+
+	// A day later the next day's reward; once all five are claimed, the five start over.
+	[Fact]
+	public void DailyReward_NextDaysThenStartsOverAfterTheFifth()
+	{
+		Launch("wait 1");
+		for (int day = 1; day <= 5; day++)
+		{
+			Assert.Contains("Day" + day + "Title: CLAIM\n", Screen);
+			Run("tap ClaimDay" + day + " Click", "wait 1");
+			DaysPass(1);
+			Launch("wait 1");
+		}
+		Assert.Contains("Day1Title: CLAIM\nDay1Reward: $500\n", Screen);
+		Run("tap ClaimDay1 Click", "wait 1");
+		Assert.DoesNotContain("DAILY REWARD", Screen);
+		Assert.Equal(6, GameManager.gameManager.GetDailyRewardDaysClaimed());
+		Assert.Equal(13500, GameManager.money);
 	}
 
 	[Fact]
@@ -252,5 +270,20 @@ public class GarageTests : Play
 		StorePays("cash_pack_1");
 		Launch("wait 1");
 		Assert.DoesNotContain("SD", Screen);
+	}
+
+	// Level 10, SD done, five days played: FS waits while SPO1's dialogue shows.
+	[Fact]
+	public void SpecialOffers_FinalSaleNotOverSPO1()
+	{
+		Launch("wait 1");
+		GameManager.levelsUnlocked = 10;
+		GameManager.SavePreferences();
+		GameManager.gameManager.SetSDTimeStamp("has_been_shown");
+		DaysPass(6);
+		Launch("wait 1");
+		Assert.Contains("SPO1DialogueTitle", Screen);
+		Assert.DoesNotContain("FSDialogueTitle", Screen);
+		Assert.Contains("FSIndicatorTimeLeft", Screen);
 	}
 }

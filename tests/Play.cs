@@ -1,6 +1,8 @@
 // Drives the game as a player would: host/'s scenes, its commands, a fresh save file each test.
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -34,6 +36,15 @@ public abstract class Play : IDisposable
 		int from = log.GetStringBuilder().Length;
 		foreach (string c in commands) Host.Do(c);
 		return log.ToString().Substring(from);
+	}
+
+	// Days passing before the next launch: every time stamp in the save moves that many days back.
+	protected void DaysPass(int days)
+	{
+		PlayerPrefs.Save();
+		launched = false;
+		File.WriteAllLines(prefs, File.ReadAllLines(prefs).Select(l => l.Split('\t')).Select(p => p[0] + "\t"
+			+ (DateTime.TryParseExact(p[1], "G", null, DateTimeStyles.None, out DateTime d) ? d.AddDays(-days).ToString() : p[1])));
 	}
 
 	protected static string Screen { get { return Host.Show(); } }
