@@ -307,6 +307,7 @@ public static partial class Scenes
 		settings.rateScreen = rate;
 
 		Add<MainMenuScreen>("MainMenuScreen", canvas).dailyRewardDialogue = daily;
+		Label("FacebookLogin", canvas, "LOG IN WITH FACEBOOK").gameObject.AddComponent<FacebookLoginButton>();
 		Label("InterstitialMessage", Hidden(Add<InterstitialAdController>("InterstitialAd", canvas), "Show", "Hide").gameObject, "ADVERTISEMENT");
 		Add<DebugInfo>("DebugInfo", canvas, typeof(Text));
 

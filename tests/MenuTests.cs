@@ -16,13 +16,6 @@ public class MenuTests : Play
 	static bool Shows(string lines) { return Screen.Contains(lines + "\n"); }
 	static readonly string[] openTimers = { "wait 1", "tap Level2 OnButtonPress", "wait 1" };
 
-	class Login : FacebookManager.FacebookLoginCallback
-	{
-		public string heard;
-		public void LoginSuccess() { heard = "success"; }
-		public void LoginFailed() { heard = "failed"; }
-	}
-
 	[Fact]
 	public void LockedLevelOpensRemoveTimersWithItsCountdown()
 	{
@@ -187,10 +180,11 @@ public class MenuTests : Play
 	{
 		Launch("wait 1");
 		Assert.True(FacebookManager.instance.IsInitialized());
-		var login = new Login();
-		FacebookManager.instance.FacebookLogin(login);
-		Assert.Equal("success", login.heard);
-		Assert.True(FacebookManager.instance.IsLoggedIn());
+		Assert.Contains(" with public_profile, email, user_friends\n", Run("tap FacebookLogin OnLoginPressed"));
+		Assert.DoesNotContain("FacebookLogin", Screen);
+		Assert.Contains("no active object named FacebookLogin", Run("tap FacebookLogin OnLoginPressed"));
+		Run(Crash());
+		Assert.DoesNotContain("FacebookLogin", Screen);
 		Run("tap Level2 OnButtonPress", "wait 1", "tap RemoveTimersDialogue OnPurchaseButtonPressed");
 		Assert.Contains("Facebook: purchase 1.99 USD {[level_reached, 2], [product_name, remove_timers], [days_passed, ", StorePays("remove_timers"));
 	}
