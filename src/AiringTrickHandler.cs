@@ -15,6 +15,7 @@ public class AiringTrickHandler : MonoBehaviour
     private CircleCollider2D frontWheel;
     private CircleCollider2D rearWheel;
 	private bool airedFromStart = true;
+	private float pointAccumulator;
 
 	
 	private void Start() {
@@ -75,7 +76,9 @@ public class AiringTrickHandler : MonoBehaviour
 			isAiring = true;
 		}
 		
-		int points = (int) (pointsPerSecond * Time.deltaTime);
+		pointAccumulator += pointsPerSecond * Time.deltaTime;
+		int points = (int) pointAccumulator;
+		pointAccumulator -= points;
 		
 		moneyScore.AddPoints(points);
 	}

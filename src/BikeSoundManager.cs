@@ -60,6 +60,7 @@ public class BikeSoundManager : MonoBehaviour
             }
 
             engineSound.Stop();
+            return;
         }
 
         speed = Mathf.SmoothDamp(speed, -rearWheelJoint.jointSpeed, ref currentSpeedRef, smoothTime);

@@ -29,6 +29,7 @@ public class DayItem : MonoBehaviour {
 	}
 
 	public void OnButtonPressed () {
+		claimState.gameObject.SetActive(false);
 		GameManager.instance.GetComponent<GameManager>().AddMoney(reward);
 		GameManager.gameManager.SetDailyRewardClaimed();
 		GameManager.gameManager.SetClaimedDailyRewardTimeStamp();

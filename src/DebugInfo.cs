@@ -20,7 +20,7 @@ public class DebugInfo : MonoBehaviour {
 			totalMoney += currentLevelData.totalMoney;
 		}
 
-		float average = totalMoney / totalPlays;
+		float average = totalPlays == 0 ? 0 : totalMoney / totalPlays;
 		return string.Format (
 			"Average Income/Play for " + GameManager.levelsUnlocked + " unlocked levels played " + totalPlays + " times total: ${0:n0}", (int)average);
 	}

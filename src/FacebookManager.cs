@@ -20,9 +20,8 @@ public class FacebookManager : MonoBehaviour {
 	public static FacebookManager instance;
 
 	/// <summary>
-	/// A duplicate is destroyed. If the SDK is not yet initialized, this object becomes the
-	/// instance and starts Init. If the SDK is already initialized, only an app activation is
-	/// recorded.
+	/// A duplicate is destroyed. Otherwise this object becomes the instance and starts Init if
+	/// the SDK is not yet initialized, or else only records an app activation.
 	/// </summary>
 	void Awake() {
 
@@ -36,6 +35,7 @@ public class FacebookManager : MonoBehaviour {
 			print("Facebook: Initialization called");
 
 		} else {
+			instance = this;
 			FB.ActivateApp();
 		}
 

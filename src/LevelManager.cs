@@ -5,7 +5,7 @@ public class LevelManager : MonoBehaviour {
 	public static LevelManager instance;
 
 	void Awake () {
-		if (LevelManager.instance == null) {
+		if (LevelManager.instance != null) {
 			Destroy(LevelManager.instance);
 		}
 

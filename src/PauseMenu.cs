@@ -14,6 +14,7 @@ public class PauseMenu : MonoBehaviour {
     }
 
     public void OnExitClicked() {
+        StopAllCoroutines();
         Time.timeScale = 1;
 		GameObject.FindGameObjectWithTag ("Canvas").GetComponent<AudioSource> ().Play ();
         fader.Hide(false);
@@ -35,6 +36,7 @@ public class PauseMenu : MonoBehaviour {
 	}
 
 	public void OnResumeClicked() {
+		StopAllCoroutines();
 		Time.timeScale = 1;
 		GetComponent<Animator> ().SetBool ("Opened", false);
         GameStateManager.gameState = GameStateManager.GameState.PLAY;

@@ -12,6 +12,7 @@ public class StoppieTrickHandler : MonoBehaviour {
     public TrickEventHandler trickHandler;
     public bool showDebugRays;
 
+	private float pointAccumulator;
 	private float duration;
 	[HideInInspector] public bool stoppieInitiated;
 	private CircleCollider2D frontWheel;
@@ -64,7 +65,9 @@ public class StoppieTrickHandler : MonoBehaviour {
 	
 	
 	private void AccumulatePoints() {
-		int points = (int) (pointsPerSecond * Time.deltaTime);
+		pointAccumulator += pointsPerSecond * Time.deltaTime;
+		int points = (int) pointAccumulator;
+		pointAccumulator -= points;
 		
 		moneyScore.AddPoints(points);
 	}

@@ -12,7 +12,7 @@ public class WheelieTrickHandler : MonoBehaviour {
     public TrickEventHandler trickHandler;
     public bool showDebugRays;
 
-    private int pointAccumulator;
+    private float pointAccumulator;
 	private float duration;
 	[HideInInspector] public bool wheelieInitiated;
 	private CircleCollider2D frontWheel;
@@ -65,7 +65,9 @@ public class WheelieTrickHandler : MonoBehaviour {
 	
 	
 	private void AccumulatePoints() {
-		int points = (int) (pointsPerSecond * Time.deltaTime);
+		pointAccumulator += pointsPerSecond * Time.deltaTime;
+		int points = (int) pointAccumulator;
+		pointAccumulator -= points;
 		
 		moneyScore.AddPoints(points);
 	}

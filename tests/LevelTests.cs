@@ -225,6 +225,22 @@ public class LevelTests : Play
 		Assert.Equal(moving ? 1 : 0, Quest(quest));
 	}
 
+	// Points per second below one a frame still add up: airing, a wheelie, a stoppie.
+	[Theory]
+	[InlineData("5 3 0")]
+	[InlineData("10 1 30")]
+	[InlineData("10 1 -30")]
+	public void TrickPointsBelowOneAFrameAddUp(string place)
+	{
+		Ride("tap Controls MoveForward true", "wait 0.5");
+		GameObject tricks = Host.Find("TrickManager");
+		tricks.GetComponent<AiringTrickHandler>().pointsPerSecond = tricks.GetComponent<WheelieTrickHandler>().pointsPerSecond
+			= tricks.GetComponent<StoppieTrickHandler>().pointsPerSecond = 30;
+		int before = Score;
+		Run("place Bike " + place, "wait 1");
+		Assert.InRange(Score - before, 15, 30);
+	}
+
 	// Only a landing on both wheels at once from the air is perfect; not the first one from the start.
 	[Theory]
 	[InlineData("", 0)]
