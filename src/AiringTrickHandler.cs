@@ -19,8 +19,8 @@ public class AiringTrickHandler : MonoBehaviour
 
 	
 	private void Start() {
-		GameObject utilitties = GameObject.FindGameObjectWithTag("Bike");
-		BikePartReferences references = utilitties.GetComponent<BikePartReferences>();
+		GameObject bike = GameObject.FindGameObjectWithTag("Bike");
+		BikePartReferences references = bike.GetComponent<BikePartReferences>();
 		
 		frontWheel = references.frontWheel;
         rearWheel = references.rearWheel;

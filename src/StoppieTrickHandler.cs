@@ -23,8 +23,8 @@ public class StoppieTrickHandler : MonoBehaviour {
 
 
 	private void Start() {
-		GameObject utilitties = GameObject.FindGameObjectWithTag("Bike");
-		BikePartReferences references = utilitties.GetComponent<BikePartReferences>();
+		GameObject bike = GameObject.FindGameObjectWithTag("Bike");
+		BikePartReferences references = bike.GetComponent<BikePartReferences>();
 		
 		frontWheel = references.frontWheel;
 		rearWheel = references.rearWheel;
