@@ -9,10 +9,10 @@ public class ObjectiveItem : MonoBehaviour {
 	public void InitializeTimable(float seconds) {
 		string s = Mathf.Round (seconds * 10).ToString ();
 		
-		string rhs = s.Substring (0, s.Length - 1).Equals (string.Empty) ? "0" : s.Substring (0, s.Length - 1);
-		string lhs = s [s.Length - 1] + "";
+		string lhs = s.Substring (0, s.Length - 1).Equals (string.Empty) ? "0" : s.Substring (0, s.Length - 1);
+		string rhs = s [s.Length - 1] + "";
 		
-		s = rhs + "." + lhs;
+		s = lhs + "." + rhs;
 		amountText.text = s + "s";
 	}
 

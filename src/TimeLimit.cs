@@ -39,10 +39,10 @@ public class TimeLimit : MonoBehaviour {
     void SetText () {
         string s = Mathf.Round(timeRemaining * 10).ToString();
 
-        string rhs = s.Substring(0, s.Length - 1).Equals(string.Empty) ? "0" : s.Substring(0, s.Length - 1);
-        string lhs = s[s.Length - 1] + "";
+        string lhs = s.Substring(0, s.Length - 1).Equals(string.Empty) ? "0" : s.Substring(0, s.Length - 1);
+        string rhs = s[s.Length - 1] + "";
 
-        s = rhs + "." + lhs;
+        s = lhs + "." + rhs;
 
         GetComponentInChildren<Text>().text = s;
     }

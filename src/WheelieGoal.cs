@@ -43,10 +43,10 @@ public class WheelieGoal : MonoBehaviour {
 	private void SetText(float value) {
 		string s = Mathf.Round (value * 10).ToString ();
 
-		string rhs = s.Substring (0, s.Length - 1).Equals (string.Empty) ? "0" : s.Substring (0, s.Length - 1);
-		string lhs = s [s.Length - 1] + "";
+		string lhs = s.Substring (0, s.Length - 1).Equals (string.Empty) ? "0" : s.Substring (0, s.Length - 1);
+		string rhs = s [s.Length - 1] + "";
 
-		s = rhs + "." + lhs;
+		s = lhs + "." + rhs;
 		
 		GetComponentInChildren<Text> ().text = String.Format ("{0:n0}S", s);
 	}
