@@ -22,7 +22,7 @@ public class BikeController : MonoBehaviour
     private bool isVehicleBroken;
     private JointMotor2D motorForward;
     private JointMotor2D motorBackward;
-    private JointMotor2D motorBreaking;
+    private JointMotor2D motorBraking;
     private JointMotor2D motorWaiting;
     private Exhaust exhaust;
 
@@ -99,15 +99,15 @@ public class BikeController : MonoBehaviour
             motorSpeed = speed
         };
 
-        motorBreaking = new JointMotor2D
+        motorBraking = new JointMotor2D
         {
             maxMotorTorque = this.breakTorque,
             motorSpeed = 0
         };
 
-        frontWheelJoint.motor = motorBreaking;
+        frontWheelJoint.motor = motorBraking;
 
-        motorBreaking = new JointMotor2D
+        motorBraking = new JointMotor2D
         {
             maxMotorTorque = this.breakTorque * rearWheelBrakingLoad,
             motorSpeed = 0
@@ -148,7 +148,7 @@ public class BikeController : MonoBehaviour
         }
         else
         {
-            SetBreaking();
+            SetBraking();
         }
     }
 
@@ -158,7 +158,7 @@ public class BikeController : MonoBehaviour
         {
             if (bodyFrame.velocity.x > 0)
             {
-                SetBreaking();
+                SetBraking();
 
             }
         }
@@ -338,12 +338,12 @@ public class BikeController : MonoBehaviour
         }
     }
 
-    void SetBreaking()
+    void SetBraking()
     {
         if (rearWheelJoint != null && frontWheelJoint != null)
         {
             rearWheelJoint.useMotor = true;
-            rearWheelJoint.motor = motorBreaking;
+            rearWheelJoint.motor = motorBraking;
             frontWheelJoint.useMotor = true;
         }
     }

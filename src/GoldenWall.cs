@@ -21,7 +21,7 @@ public class GoldenWall : MonoBehaviour
             // change joint break force of the bike/rider
             // it needs to break since the collision is not triggered
             GameObject.FindGameObjectWithTag("Bike").GetComponent<BikeController>().SetJointBreakForce(bikeBreakForce);
-            GameObject.FindGameObjectWithTag("Rider").GetComponent<Rider>().SetJointBrakeForce(riderBreakForce);
+            GameObject.FindGameObjectWithTag("Rider").GetComponent<Rider>().SetJointBreakForce(riderBreakForce);
 
 
 

@@ -20,7 +20,7 @@ public class Rider : MonoBehaviour
             GameStateManager.gameState == GameStateManager.GameState.PLAY_COUNT_DOWN)
         {
 
-            SetJointBrakeForce(jointBreakForce);
+            SetJointBreakForce(jointBreakForce);
             SetAudioListener();
         }
     }
@@ -38,7 +38,7 @@ public class Rider : MonoBehaviour
 
     }
 
-    public void SetJointBrakeForce(float force)
+    public void SetJointBreakForce(float force)
     {
         Joint2D[] jointChildren = GetComponentsInChildren<Joint2D>();
 
@@ -94,7 +94,7 @@ public class Rider : MonoBehaviour
 
         // change joint break forces of bike and rider pieces
         GameObject.FindGameObjectWithTag("Bike").GetComponent<BikeController>().SetJointBreakForce(bikeCollidedBreaksForce);
-        GameObject.FindGameObjectWithTag("Rider").GetComponent<Rider>().SetJointBrakeForce(riderCollidedBreaksForce);
+        GameObject.FindGameObjectWithTag("Rider").GetComponent<Rider>().SetJointBreakForce(riderCollidedBreaksForce);
 
         connectionsRemoved = true;
 
