@@ -66,9 +66,7 @@ public class BikeSoundManager : MonoBehaviour
         speed = Mathf.SmoothDamp(speed, -rearWheelJoint.jointSpeed, ref currentSpeedRef, smoothTime);
         float speedPercentage = speed / maxSpeed;
 
-        float v = maxPitch - minPitch;
-        float f = minPitch + speedPercentage * v;
-        engineSound.pitch = f;
+        engineSound.pitch = minPitch + speedPercentage * (maxPitch - minPitch);
     }
 
 }

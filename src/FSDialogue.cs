@@ -62,10 +62,8 @@ public class FSDialogue : PromotionDialogue, SPOIndicator.TimerIndicator {
 		System.DateTime timeStamp = System.DateTime.Parse(string_timeStamp);
 		System.TimeSpan elapsedTimeSpan = System.DateTime.Now.Subtract(timeStamp);
 		print("SD: Elaped time: " + elapsedTimeSpan.ToString());
-		float elapsedTimeSeconds = (float) elapsedTimeSpan.TotalSeconds;
-		float elapsedTimeSinceLastClaim = Mathf.Abs(elapsedTimeSeconds);
-		float magic = (secondsTimeLimit - elapsedTimeSinceLastClaim);
-		return magic;
+		float secondsElapsed = Mathf.Abs((float) elapsedTimeSpan.TotalSeconds);
+		return secondsTimeLimit - secondsElapsed;
 	}
 
 	protected override void FetchPriceFromTheStore () {

@@ -288,7 +288,6 @@ public class GameManager : MonoBehaviour {
 			ExitLevel ();
 		} else {
 			selectedLevelIndex += 1;
-			LevelData nextLevelData = GetLevelData (selectedLevelIndex);
 			ReadyToLoadLevel ();
 		}
 	}

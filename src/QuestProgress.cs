@@ -44,7 +44,7 @@ public class QuestProgress : MonoBehaviour {
         while (elapsedTime < duration) {
             elapsedTime += Time.deltaTime;
 
-            var t = (float) elapsedTime / duration;
+            var t = elapsedTime / duration;
             var progress = t * t * t * (t * (6f * t - 15f) + 10f);
 
             tempOffsetMax.x = currentWidth + (desiredWidth - currentWidth) * progress;

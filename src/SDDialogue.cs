@@ -71,9 +71,7 @@ public class SDDialogue : PromotionDialogue, SPOIndicator.TimerIndicator {
 
         float secondsElapsed = Mathf.Abs((float) elapsedTime.TotalSeconds);
 
-        float remainingSecondsCount = secondsTimeLimit - secondsElapsed;
-
-        return remainingSecondsCount;
+        return secondsTimeLimit - secondsElapsed;
     }
 
     protected override void FetchPriceFromTheStore() {

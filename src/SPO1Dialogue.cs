@@ -67,9 +67,7 @@ public class SPO1Dialogue : PromotionDialogue, SPOIndicator.TimerIndicator {
 
         float secondsElapsed = Mathf.Abs((float) elapsedTime.TotalSeconds);
 
-        float remainingSecondsCount = secondsTimeLimit - secondsElapsed;
-
-        return remainingSecondsCount;
+        return secondsTimeLimit - secondsElapsed;
     }
 
     protected override void FetchPriceFromTheStore() {
