@@ -159,12 +159,12 @@ public class FacebookManager : MonoBehaviour {
 	public void LogBikePurchaseEvent(string bikeName) {
 
 		// Either kind of earlier purchase sets the has_purchased_iap_before flag.
-		bool hasPurchasedCashserOrSpecialOffers = GameManager.gameManager.HasPurchasedCashPack() || GameManager.gameManager.HasPurchasedSpecialOffers();
+		bool hasPurchasedCashPackOrSpecialOffers = GameManager.gameManager.HasPurchasedCashPack() || GameManager.gameManager.HasPurchasedSpecialOffers();
 
 		int levelReached = GameManager.GetMaxLevelUnlocked();
 		var parameters = new Dictionary<string, object>();
 		parameters.Add("bike_name",  bikeName);
-		parameters.Add("has_purchased_iap_before", hasPurchasedCashserOrSpecialOffers);
+		parameters.Add("has_purchased_iap_before", hasPurchasedCashPackOrSpecialOffers);
 		parameters.Add("level_reached", levelReached);
 
 		FB.LogAppEvent("bike_purchase", 0f, parameters);

@@ -11,8 +11,8 @@ public class GoalsListPopulator : MonoBehaviour {
 	public GameObject completedGoals;
 
 	void Start () {
-		var d = GameManager.GetLevelData (GameManager.selectedLevelIndex);
-		if (!d.isComplete) {
+		var levelData = GameManager.GetLevelData (GameManager.selectedLevelIndex);
+		if (!levelData.isComplete) {
 			ActivateSetGoals();
 		}
 		else {

@@ -45,9 +45,9 @@ public class PauseMenu : MonoBehaviour {
     }
 
     private void SetAllKinematic(bool isKinematic) {
-        Rigidbody2D[] gameObjects = FindObjectsOfType(typeof(Rigidbody2D)) as Rigidbody2D[];
-        foreach (Rigidbody2D go in gameObjects) {
-          go.isKinematic = isKinematic;
+        Rigidbody2D[] bodies = FindObjectsOfType(typeof(Rigidbody2D)) as Rigidbody2D[];
+        foreach (Rigidbody2D body in bodies) {
+          body.isKinematic = isKinematic;
         }
     }
 }

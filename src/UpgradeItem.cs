@@ -83,9 +83,9 @@ public class UpgradeItem : MonoBehaviour {
         isPriceRevealed = false;
         animator.SetTrigger("Purchase");
 
-        UpgradeManager m = GetComponentInParent<UpgradeManager>();
+        UpgradeManager manager = GetComponentInParent<UpgradeManager>();
 
-        BikeInformation info = m.bikeCamera.bikes[m.bikeCamera.targetIndex].GetComponentInChildren<BikeInformation>();
+        BikeInformation info = manager.bikeCamera.bikes[manager.bikeCamera.targetIndex].GetComponentInChildren<BikeInformation>();
 
         GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().SubtractMoney(cost);
 
@@ -104,7 +104,7 @@ public class UpgradeItem : MonoBehaviour {
                 break;
         }
 
-        m.UpdateUpgradeInformation();
+        manager.UpdateUpgradeInformation();
         GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().SaveBikeData(info.bikeData);
 
         if(info.bikeData.engineUpgradeLevel == 10 && info.bikeData.brakesUpgradeLevel == 10 && info.bikeData.armourUpgradeLevel == 10 && info.bikeData.handlingUpgradeLevel == 10) {

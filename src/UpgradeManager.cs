@@ -25,11 +25,11 @@ public class UpgradeManager : MonoBehaviour {
     private void Start() {
         UpdateUpgradeInformation();
 
-        AudioSource a = GetComponent<AudioSource>();
-        engineUpgrade.audio = a;
-        brakesUpgrade.audio = a;
-        armourUpgrade.audio = a;
-        handlingUpgrade.audio = a;
+        AudioSource audio = GetComponent<AudioSource>();
+        engineUpgrade.audio = audio;
+        brakesUpgrade.audio = audio;
+        armourUpgrade.audio = audio;
+        handlingUpgrade.audio = audio;
     }
 
     public void UpdateUpgradeInformation() {
