@@ -1,4 +1,4 @@
-// The main menu and garage (jobs 1-8) and the rules they rest on: upgrade costs, the locked
+// The main menu and garage and the rules they rest on: upgrade costs, the locked
 // countdown, remaining-time formatting, daily reward days, special offers and purchases.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// A level (jobs 17 to 27) and the rules its tricks, goals, time limit and screens rest on.
+// A level and the rules its tricks, goals, time limit and screens rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;

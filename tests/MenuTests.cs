@@ -1,4 +1,4 @@
-// The garage's menus (jobs 9 to 16) and the rules of quests and the remove-timers purchase.
+// The garage's menus and the rules of quests and the remove-timers purchase.
 using System;
 using System.Linq;
 using UnityEngine;
